@@ -68,8 +68,8 @@ namespace WindowsApplication45
 			}
 			else
 			{
-				// Rejects every other non-numeric key, including '-' and ','.
-				if (!char.IsNumber(e.KeyChar))
+				// Rejects every other non-numeric key, including '-' and ','; control keys such as Backspace pass.
+				if (!char.IsNumber(e.KeyChar) && !char.IsControl(e.KeyChar))
 					e.Handled = true;
 			}
 		}
@@ -160,7 +160,7 @@ namespace WindowsApplication45
 
 		protected override void OnKeyPress(System.Windows.Forms.KeyPressEventArgs e)
 		{
-			if (!char.IsNumber(e.KeyChar))
+			if (!char.IsNumber(e.KeyChar) && !char.IsControl(e.KeyChar))
 				e.Handled = true;
 			// This must follow the digit check: that check rejects '.', and this line lets it back
 			// in only while the text has no decimal point.

@@ -50,13 +50,14 @@ public class GridTests
 	}
 
 	[Fact]
-	public void TypingLetsInDigitsAndOnePoint()
+	public void TypingLetsInDigitsOnePointAndBackspace()
 	{
 		using (Form1 form = new Form1())
 		{
 			GridControl grid = Show(form);
 			Send(form, "type 12a.3.-4");
-			Assert.Equal("12.34", grid.CurrentCell.Renderer.ControlText);
+			Send(form, "key BackSpace");
+			Assert.Equal("12.3", grid.CurrentCell.Renderer.ControlText);
 		}
 	}
 
@@ -102,7 +103,8 @@ public class GridTests
 			form.Controls.Add(grid);
 			Show(form);
 			Send(form, "type 1a.2.");
-			Assert.Equal("1.2", grid.CurrentCell.Renderer.ControlText);
+			Send(form, "key BackSpace");
+			Assert.Equal("1.", grid.CurrentCell.Renderer.ControlText);
 			Clipboard.SetText("5");
 			Send(form, "key ctrl+v");
 			Assert.Equal("5", grid.CurrentCell.Renderer.ControlText);
