@@ -111,8 +111,8 @@ namespace WindowsApplication45
 			this.gridControl1.TabIndex = 0;
 			this.gridControl1.Text = "gridControl1";
 			this.gridControl1.UseRightToLeftCompatibleTextBox = true;
-			((Syncfusion.Windows.Forms.Grid.GridControlBase)this.gridControl1).CurrentCellKeyPress += new System.Windows.Forms.KeyPressEventHandler(this.gridControl1_CurrentCellKeyPress);
-			((Syncfusion.Windows.Forms.Grid.GridControlBase)this.gridControl1).CurrentCellKeyDown += new System.Windows.Forms.KeyEventHandler(this.gridControl1_CurrentCellKeyDown);
+			this.gridControl1.CurrentCellKeyPress += new System.Windows.Forms.KeyPressEventHandler(this.gridControl1_CurrentCellKeyPress);
+			this.gridControl1.CurrentCellKeyDown += new System.Windows.Forms.KeyEventHandler(this.gridControl1_CurrentCellKeyDown);
 			this.gridControl1.PasteCellText += new Syncfusion.Windows.Forms.Grid.GridPasteCellTextEventHandler(this.gridControl1_PasteCellText);
 			// 
 			// Form1
